@@ -423,5 +423,71 @@ namespace Cynotra.e_DeklaracjeServiceReference {
             return ((UslugiUBD)(this)).WyslijNiepodpisanyDokumentZbiorczyAsync(inValue);
         }
     }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class WyslijDokumentZbiorczyRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05")]
+        public Cynotra.e_DeklaracjeServiceReference.DokumentPytanie WyslijDokumentZbiorczyPytanie;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class WyslijDokumentZbiorczyResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05")]
+        public Cynotra.e_DeklaracjeServiceReference.DokumentOdpowiedz WyslijDokumentZbiorczyOdpowiedz;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class PobierzUpoRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05")]
+        public Cynotra.e_DeklaracjeServiceReference.PobierzUpoPytanie PobierzUpoPytanie;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class PobierzUpoResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05")]
+        public Cynotra.e_DeklaracjeServiceReference.PobierzUpoOdpowiedz PobierzUpoOdpowiedz;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class WyslijNiepodpisanyDokumentZbiorczyRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05")]
+        public Cynotra.e_DeklaracjeServiceReference.DokumentPytanie WyslijNiepodpisanyDokumentZbiorczyPytanie;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class WyslijNiepodpisanyDokumentZbiorczyResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.mf.gov.pl/schematy/DI/UslugiUBD/2013/11/05")]
+        public Cynotra.e_DeklaracjeServiceReference.DokumentOdpowiedz WyslijNiepodpisanyDokumentZbiorczyOdpowiedz;
+    }
 }
 #pragma warning restore 1591

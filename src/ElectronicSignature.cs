@@ -26,7 +26,7 @@ namespace Cynotra
         private string issuerName;
         private string digestMethod;
         private string digestValue;
-        private string signatureId;
+        private string signatureId = "Signature";
         private XmlDocument envelopedSignatureXmlDocument;
 
 
@@ -67,8 +67,6 @@ namespace Cynotra
         {
             try
             {
-                // signatureId is never assigned in this class, so the Id and the Target below are
-                // built from a null value.
                 xadesSignedXml.Signature.Id = signatureId;
                 XadesObject xo = new XadesObject();
                 xo.Id = "XadesObject";

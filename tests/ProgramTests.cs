@@ -79,9 +79,10 @@ namespace Tests
         /// <summary>The document that the gateway got for the refId in this .upo, whose status is 200.</summary>
         Gateway.Document Accepted(string upoFile)
         {
-            Gateway.Document sent = gateway.Documents[Value(Path.Combine(upo, upoFile), "refId")];
-            Assert.Equal("200", Value(Path.Combine(upo, upoFile), "Status"));
-            Assert.Equal(sent.StatusOpis, Value(Path.Combine(upo, upoFile), "StatusOpis"));
+            string path = Path.Combine(upo, upoFile);
+            Gateway.Document sent = gateway.Documents[Value(path, "refId")];
+            Assert.Equal("200", Value(path, "Status"));
+            Assert.Equal(sent.StatusOpis, Value(path, "StatusOpis"));
             return sent;
         }
 

@@ -20,6 +20,9 @@ namespace Cynotra
        
         static void Main(string[] args)
         {
+            // Under Mono a WCF call made on a thread that holds the WinForms synchronization context
+            // (installed by the first message box) now and then waits for its reply until it times out.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             ReturnUPO returnUpo = new ReturnUPO();
             // Sending runs only with exactly three arguments: Wysylka, the send mode and the
             // amount; the receipt checks below always run.

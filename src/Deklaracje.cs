@@ -74,19 +74,19 @@ namespace Cynotra
                 return path;
             }
         }
-        public string ZipFileReplace(string plik)
+        public string ZipFileReplace(params string[] pliki)
         {
             using (ZipFile zipFile = new ZipFile())
             {
 
-                zipFile.AddFile(plik, "");
+                zipFile.AddFiles(pliki, "");
 
 
-                // Writes the archive next to the source, e.g. a.xml becomes a.xml.zip; the source
-                // file is left in place.
-                zipFile.Save(plik + ".zip");
+                // Writes one archive of all the files next to the first, e.g. a.xml and b.xml become
+                // a.xml.zip; the source files are left in place.
+                zipFile.Save(pliki[0] + ".zip");
 
-                return plik + ".zip";
+                return pliki[0] + ".zip";
             }
         }
     }

@@ -54,8 +54,8 @@ namespace Cynotra
                         }
                         if (whichSend == "WyslijZbiorczyPodpisany")
                         {
-                            // Zips only the first *.xml file and deletes the original; an empty
-                            // result means there were no *.xml files.
+                            // Zips every *.xml file into one archive and deletes the originals; an
+                            // empty result means there were no *.xml files.
                             var zipPath=ZipAllDeclaration(path);
                             if (zipPath == "")
                             {
@@ -103,6 +103,18 @@ namespace Cynotra
                                 }
                             }
                             MessageBox.Show("Jeśli już podpisałeś plik to naciśnik ok - aby wysłać plik.", "Wyślij plik");
+                            // With nothing that the signing program wrote beside the archive, the
+                            // declarations go back to the folder and nothing is sent.
+                            if (!Directory.EnumerateFiles(path).Any(f => f.StartsWith(zipPath) && f != zipPath))
+                            {
+                                using (var zip = Ionic.Zip.ZipFile.Read(zipPath))
+                                {
+                                    zip.ExtractAll(path);
+                                }
+                                File.Delete(zipPath);
+                                MessageBox.Show("Plik " + zipPath + " nie został podpisany - deklaracje nie zostały wysłane.", "Błąd wysyłki");
+                                return;
+                            }
                             // Removes every *.zip in the folder before sending, so only the signed
                             // output of the external program is left to send.
                             DeleteZipDeclaration(path);
@@ -303,17 +315,16 @@ namespace Cynotra
         }
         static string ZipAllDeclaration(string folderPath)
         {
-            var xmlDeklaracje = Directory.EnumerateFiles(folderPath, "*.xml");
+            var xmlDeklaracje = Directory.EnumerateFiles(folderPath, "*.xml").ToArray();
             if(xmlDeklaracje.Any())
             {
+                PrepareXmlToSend_WyslijPodpisany prepare = new PrepareXmlToSend_WyslijPodpisany();
+                string zipName = prepare.ZipFileReplace(xmlDeklaracje);
                 foreach (var deklaracja in xmlDeklaracje)
                 {
-                    PrepareXmlToSend_WyslijPodpisany prepare = new PrepareXmlToSend_WyslijPodpisany();
-                    string zipName = prepare.ZipFileReplace(deklaracja);
                     File.Delete(deklaracja);
-                    // Returns after the first file, so only one declaration is zipped per run.
-                    return zipName;
                 }
+                return zipName;
             }
             return "";
         }

@@ -123,15 +123,27 @@ namespace Tests
         public void WyslijZbiorczyPodpisany_SendsWhatTheSigningProgramWrote()
         {
             File.Copy(declaration, Path.Combine(deklaracje, "a.xml"));
-            string signedPath = Path.Combine(deklaracje, "a.xml.zip.XAdES");
-            string signed = null;
+            File.Copy(declaration, Path.Combine(deklaracje, "b.xml"));
+            string[] declarations = { "a.xml", "b.xml" };
+            // Nothing signed: the declarations stay and nothing is sent.
+            SettingsDeklaracje.Default.signatureProgramPath = Path.Combine(root, "brak.exe");
+            Assert.StartsWith("Błąd wysyłki: Plik ", Run(caption => true, "Wysylka", "WyslijZbiorczyPodpisany", "1000").Last());
+            Assert.Equal(declarations, Directory.GetFiles(deklaracje).Select(Path.GetFileName).OrderBy(name => name));
+            Assert.Empty(Directory.GetFiles(upo));
 
-            List<string> boxes = Run(caption => caption != "Wyślij plik" || (signed = File.Exists(signedPath) ? File.ReadAllText(signedPath) : null) != null,
+            SettingsDeklaracje.Default.signatureProgramPath = Path.Combine(bin, "Signer.exe");
+            string signed = null;
+            List<string> boxes = Run(caption => caption != "Wyślij plik" || (signed = Directory.GetFiles(deklaracje, "*.XAdES").Select(File.ReadAllText).SingleOrDefault()) != null,
                 "Wysylka", "WyslijZbiorczyPodpisany", "1000");
 
             Assert.Equal(new[] { "Podpisz plik", "Wyślij plik" }, boxes.Select(box => box.Split(':')[0]));
             Assert.Empty(Directory.GetFiles(deklaracje));
-            Assert.Equal(signed, Encoding.UTF8.GetString(Accepted("a.xml.zip.XAdES.upo").Data));
+            Assert.Equal(signed, Encoding.UTF8.GetString(Accepted(Path.GetFileName(Directory.GetFiles(upo).Single())).Data));
+            byte[] zip = Convert.FromBase64String(XDocument.Parse(signed).Descendants().Single(e => e.Name.LocalName == "Object").Value);
+            using (ZipArchive archive = new ZipArchive(new MemoryStream(zip)))
+            {
+                Assert.Equal(declarations, archive.Entries.Select(entry => entry.FullName).OrderBy(name => name));
+            }
         }
 
         [Fact]

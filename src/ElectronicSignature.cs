@@ -190,9 +190,7 @@ namespace Cynotra
             // The root is reloaded into a fresh document with whitespace kept, so the signed bytes
             // stay the same.
             xDocument.LoadXml(document.OuterXml);
-            // CreateXmlDeclaration only makes a node; it is never inserted, so the returned
-            // document has no declaration.
-            xDocument.CreateXmlDeclaration("1.0", "UTF-8", null);
+            xDocument.InsertBefore(xDocument.CreateXmlDeclaration("1.0", "UTF-8", null), xDocument.DocumentElement);
             return xDocument;
         }
 

@@ -115,7 +115,7 @@ namespace Cynotra
                            where p.Name.LocalName == "StatusOpis"
                            select p;
                 var statusOpis = opis.SingleOrDefault();
-                statusOpis.Value = answer.StatusOpis.ToString();
+                statusOpis.Value = answer.StatusOpis ?? "";
 
                 return documentXml;
             }

@@ -52,11 +52,11 @@ namespace Cynotra
         {
             X509Certificate2Collection certificates = CertificatesHelper
                        .GetCertificatesFrom(CertificateStore.User);
-            foreach (X509Certificate2 signature in certificates)
+            foreach (X509Certificate2 certificate in certificates)
             {
-                if (signature.FriendlyName == friendlyName)
+                if (certificate.FriendlyName == friendlyName)
                 {
-                    return signature;
+                    return certificate;
                 }
             }
             // Reached when no certificate in the user store has exactly this friendly name; the

@@ -46,9 +46,7 @@ namespace Cynotra
         
         public XDocument WyslijNiepodpisanyDokument(string kind)
         {
-            // Despite the variable name this is MD5, matching the FunkcjaSkrotu value written
-            // below.
-            HashAlgorithm sha256 = new MD5CryptoServiceProvider();
+            HashAlgorithm md5 = new MD5CryptoServiceProvider();
             
             XDocument podpisDaneAutoryzujace = new XDocument(
                             new XDeclaration("1.0", "UTF-8", ""),
@@ -59,7 +57,7 @@ namespace Cynotra
                                 new XElement(nameSpace + "DataUrodzenia", DataUrodzenia),
                                 new XElement(nameSpace + "Kwota", Kwota),
                                 new XElement(nameSpace + "FunkcjaSkrotu", "MD5"),
-                                new XElement(nameSpace + "SkrotDokumentu", GetHashFromFile(xmlPath, sha256)),
+                                new XElement(nameSpace + "SkrotDokumentu", GetHashFromFile(xmlPath, md5)),
                                 new XElement(nameSpace + "Dokument", Dokument))
                                 );
             XmlDocument newXMLPit = ToXmlDocument(podpisDaneAutoryzujace);

@@ -41,7 +41,7 @@ namespace Cynotra
 
                         // Enumerated lazily, so the folder is read when it is first iterated,
                         // after any zipping or deleting done above.
-                        IEnumerable<string> filesIni = Directory.EnumerateFiles(path);
+                        IEnumerable<string> deklaracje = Directory.EnumerateFiles(path);
 
                         if (whichSend == "WyslijPodpisany")
                         {
@@ -119,9 +119,9 @@ namespace Cynotra
                             // output of the external program is left to send.
                             DeleteZipDeclaration(path);
                         }
-                        if (filesIni.Any())
+                        if (deklaracje.Any())
                         {
-                            foreach (var deklaracja in filesIni)
+                            foreach (var deklaracja in deklaracje)
                             {
                                 // dokument.ini is never sent or deleted.
                                 if (deklaracja.ToString().Contains("dokument.ini")) continue;
@@ -223,9 +223,9 @@ namespace Cynotra
             {
                 // CheckState takes the same path twice here, since *.upo names contain no
                 // .upo.chk.
-                foreach (string deklaracja in Directory.EnumerateFiles(upoPath, "*.upo"))
+                foreach (string plikUpo in Directory.EnumerateFiles(upoPath, "*.upo"))
                 {
-                    returnUpo.CheckState(deklaracja, deklaracja.Replace(".upo.chk", ".upo"));
+                    returnUpo.CheckState(plikUpo, plikUpo.Replace(".upo.chk", ".upo"));
                 }
 
             }
@@ -244,11 +244,11 @@ namespace Cynotra
             {
                 // Each .chk file is checked against its matching .upo and deleted afterwards; a
                 // failure stops the rest of the loop.
-                foreach (string deklaracja in Directory.EnumerateFiles(upoPath, "*.upo.chk"))
+                foreach (string plikUpo in Directory.EnumerateFiles(upoPath, "*.upo.chk"))
                 {
-                    returnUpo.CheckState(deklaracja, deklaracja.Replace(".upo.chk", ".upo"));
+                    returnUpo.CheckState(plikUpo, plikUpo.Replace(".upo.chk", ".upo"));
 
-                    File.Delete(deklaracja);
+                    File.Delete(plikUpo);
                 }
 
             }
@@ -330,10 +330,10 @@ namespace Cynotra
         }
         static void DeleteZipDeclaration(string folderPath)
         {
-            var xmlDeklaracje = Directory.EnumerateFiles(folderPath, "*.zip");
-            if (xmlDeklaracje.Any())
+            var zipDeklaracje = Directory.EnumerateFiles(folderPath, "*.zip");
+            if (zipDeklaracje.Any())
             {
-                foreach (var deklaracja in xmlDeklaracje)
+                foreach (var deklaracja in zipDeklaracje)
                 {
                     File.Delete(deklaracja);
                 }

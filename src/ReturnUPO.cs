@@ -14,9 +14,9 @@ namespace Cynotra
 {
     class ReturnUPO
     {
-        XNamespace nameSpace = "http://schemas.xmlsoap.org/soap/envelope/";
+        XNamespace soapNamespace = "http://schemas.xmlsoap.org/soap/envelope/";
         XNamespace nameSpace2 = "ns:refId";
-        XNamespace nameSpace1 = "https://bramka.e-deklaracje.mf.gov.pl/xsd";
+        XNamespace gatewayNamespace = "https://bramka.e-deklaracje.mf.gov.pl/xsd";
         XNamespace ns = "ns";
 
         /// <summary>
@@ -38,24 +38,24 @@ namespace Cynotra
 
                         //nagłowek XML
                           new XDeclaration("1.0", "UTF-8", "")
-                        , new XElement(nameSpace + "Envelope"
-                            , new XAttribute(XNamespace.Xmlns + "soapenv", nameSpace)
-                        , new XElement(nameSpace + "Body", new XElement(nameSpace1 + "sendDocumentResponse"
-                                , new XAttribute(XNamespace.Xmlns + "ns", nameSpace1)
-                                , new XElement(nameSpace1 + "refId", answer.refId)
-                                , new XElement(nameSpace1 + "Status", answer.status.ToString())
-                                , new XElement(nameSpace1 + "StatusOpis", answer.statusOpis)
+                        , new XElement(soapNamespace + "Envelope"
+                            , new XAttribute(XNamespace.Xmlns + "soapenv", soapNamespace)
+                        , new XElement(soapNamespace + "Body", new XElement(gatewayNamespace + "sendDocumentResponse"
+                                , new XAttribute(XNamespace.Xmlns + "ns", gatewayNamespace)
+                                , new XElement(gatewayNamespace + "refId", answer.refId)
+                                , new XElement(gatewayNamespace + "Status", answer.status.ToString())
+                                , new XElement(gatewayNamespace + "StatusOpis", answer.statusOpis)
 
                         ))));
 
             var upoFilePath = string.Format(@"{0}\{1}", SettingsDeklaracje.Default.upoPath, deklaracja + ".upo");
             upoAnswerXml.Save(upoFilePath);
         }
-        public void CheckState(string PlikUpoXlm, string jakoPlikUpoXlm)
+        public void CheckState(string plikUpoXml, string jakoPlikUpoXml)
         {
             //załaduj plikupo
             //zczytuje status upo
-            XDocument upoAnswerXml = XDocument.Load(PlikUpoXlm);
+            XDocument upoAnswerXml = XDocument.Load(plikUpoXml);
 
             // Status is compared as text, so only the exact string "200" skips the gateway query;
             // "błąd" from a failed read also triggers it.
@@ -68,7 +68,7 @@ namespace Cynotra
                 pobUpo1.NumerReferencyjny = TakeRefId(upoAnswerXml);
                 PobierzUpoOdpowiedz answer = e_dek.PobierzUpo(pobUpo1);
                 upoAnswerXml = UpdateUpoDataXml(answer, upoAnswerXml);
-                upoAnswerXml.Save(jakoPlikUpoXlm);
+                upoAnswerXml.Save(jakoPlikUpoXml);
             }
         }
         string TakeStatus(XDocument documentXml)

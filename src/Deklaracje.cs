@@ -40,9 +40,7 @@ namespace Cynotra
         }
         public string FileToBase64(string xmlPath)
         {
-            var bytes = File.ReadAllBytes(xmlPath);
-            string result = Convert.ToBase64String(bytes);
-            return result;
+            return Convert.ToBase64String(File.ReadAllBytes(xmlPath));
         }
 
         public string GetHashFromFile(string fileName, HashAlgorithm algorithm)

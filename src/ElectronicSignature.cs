@@ -136,7 +136,6 @@ namespace Cynotra
             , SignedDataObjectProperties signedDataObjectProperties
                 , UnsignedSignatureProperties unsignedSignatureProperties)
         {
-            XmlDocument doc = new XmlDocument();
             Cert cert = new Cert();
             cert.IssuerSerial.X509IssuerName = Certificate.IssuerName.Name;
             cert.IssuerSerial.X509SerialNumber = Certificate.SerialNumber;
@@ -183,13 +182,11 @@ namespace Cynotra
             envelopedSignatureXmlDocument.DocumentElement.AppendChild(
                 envelopedSignatureXmlDocument.ImportNode(xadesSignedXml.GetXml(), true));
             XmlElement root = envelopedSignatureXmlDocument.DocumentElement;
-            KnownSignatureStandard knownSignatureStandard = xadesSignedXml.SignatureStandard;
             var xDocument = new XmlDocument();
             xDocument.PreserveWhitespace = true;
-            var document = root;
             // The root is reloaded into a fresh document with whitespace kept, so the signed bytes
             // stay the same.
-            xDocument.LoadXml(document.OuterXml);
+            xDocument.LoadXml(root.OuterXml);
             xDocument.InsertBefore(xDocument.CreateXmlDeclaration("1.0", "UTF-8", null), xDocument.DocumentElement);
             return xDocument;
         }

@@ -60,21 +60,18 @@ namespace Cynotra
                                 new XElement(nameSpace + "SkrotDokumentu", GetHashFromFile(xmlPath, md5)),
                                 new XElement(nameSpace + "Dokument", Dokument))
                                 );
-            XmlDocument newXMLPit = ToXmlDocument(podpisDaneAutoryzujace);
 
             return podpisDaneAutoryzujace;
         }
         private void TakeDataFromXML(string kindOf, string amount)
         {
             XDocument xmlPit = XDocument.Load(xmlPath);
-            XmlDocument xDocZip = ToXmlDocument(xmlPit);
 
             // Zbiorczy sends the declaration zipped; xmlPath is switched to the archive, and both
             // the hash and the Base64 then come from it.
             if (kindOf == "Zbiorczy")
             {
-                var newXmlPath = ZipFile(xmlPath);
-                xmlPath = newXmlPath;
+                xmlPath = ZipFile(xmlPath);
             }
 
             Dokument = FileToBase64(xmlPath);

@@ -48,8 +48,7 @@ namespace Cynotra
         {
 
             // Returns temp.zip in the working directory, not a path next to the input.
-            path = ZipFile(path);
-            return path;
+            return ZipFile(path);
 
 
         }

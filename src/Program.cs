@@ -46,7 +46,6 @@ namespace Cynotra
                         if (whichSend == "WyslijPodpisany")
                         {
                             MessageBox.Show(new Form { TopMost = true }, "W programie proCentrum SmartSign podpisz wszystkie deklaracje z pliku, a następnie zamnknij program i kliknij OK", "Podpisz plik");
-                            PrepareXmlToSend_WyslijPodpisany prepare = new PrepareXmlToSend_WyslijPodpisany();
                             // Starts the signing program without waiting; the next message box is
                             // what holds the flow until the user confirms.
                             Process.Start(SettingsDeklaracje.Default.signatureProgramPath);
@@ -69,7 +68,6 @@ namespace Cynotra
                             {
                                 i++;
                             }
-                            PrepareXmlToSend_WyslijPodpisany prepare = new PrepareXmlToSend_WyslijPodpisany();
                             MessageBox.Show(new Form { TopMost = true },"W programie do podpisywania plików podpisz wszystkie deklaracje z pliku, " + zipPath + " a następnie zamnknij program i kliknij OK", "Podpisz plik");
 
                             
@@ -124,7 +122,7 @@ namespace Cynotra
                             foreach (var deklaracja in deklaracje)
                             {
                                 // dokument.ini is never sent or deleted.
-                                if (deklaracja.ToString().Contains("dokument.ini")) continue;
+                                if (deklaracja.Contains("dokument.ini")) continue;
                                 switch (whichSend)
                                 {
                                     case "WyslijNiepodpisany":
@@ -239,7 +237,6 @@ namespace Cynotra
                 MessageBox.Show("Nastąpił błąd:" + error.ToString(), "Błąd wysyłki");
             }
 
-            upoPath = SettingsDeklaracje.Default.upoPath;
             try
             {
                 // Each .chk file is checked against its matching .upo and deleted afterwards; a
@@ -272,8 +269,7 @@ namespace Cynotra
 
         static string[] AllDocuments(string path)
         {
-            string[] files = Directory.GetFiles(path);
-            return files;
+            return Directory.GetFiles(path);
         }
 
 
@@ -308,9 +304,7 @@ namespace Cynotra
         /// <returns>array Byte</returns>
         private static byte[] XmlToByte(string xml)
         {
-            Encoding utf = Encoding.UTF8;
-            byte[] x = utf.GetBytes(xml);
-            return x;
+            return Encoding.UTF8.GetBytes(xml);
 
         }
         static string ZipAllDeclaration(string folderPath)

@@ -11,8 +11,6 @@ using System.Xml.Linq;
 
 namespace Microsoft.Xades
 {
-    public enum KnownSignatureStandard { XmlDsig, Xades }
-
     public class XadesSignedXml : SignedXml
     {
         public const string XadesNamespaceUri = "http://uri.etsi.org/01903/v1.3.2#";
@@ -21,11 +19,6 @@ namespace Microsoft.Xades
         public XadesSignedXml(XmlDocument document) : base(document) { }
 
         public string SignatureValueId { get; set; }
-
-        public KnownSignatureStandard SignatureStandard
-        {
-            get { return xadesObjectXml == null ? KnownSignatureStandard.XmlDsig : KnownSignatureStandard.Xades; }
-        }
 
         /// <summary>
         /// Adds the ds:Object holding the QualifyingProperties and a reference to its

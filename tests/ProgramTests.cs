@@ -17,8 +17,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The jobs through Program.Main, against the gateway stand-in at the address that the
-    /// program's config names. Needs an X display (xvfb-run) and MONO_IOMAP=all.
+    /// The sends and receipt checks through Program.Main, against the gateway stand-in at the
+    /// address that the program's config names. Needs an X display (xvfb-run) and MONO_IOMAP=all.
     /// </summary>
     public class ProgramTests : IDisposable
     {
